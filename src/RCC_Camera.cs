@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RCC_Camera : MonoBehaviour {
+
+	public float TPSDistance;
+	public float TPSHeight;
+
+}
