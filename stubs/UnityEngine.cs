@@ -1,5 +1,5 @@
-// A plain stand-in for the Unity engine, not the engine itself: only what the game's scripts use.
-// Nothing is drawn; Engine.Frame runs one frame in place of the engine's player loop.
+// A plain stand-in for the Unity engine: only what the scripts use, nothing is drawn.
+// Engine.Frame runs one frame in place of the engine's player loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,8 +20,7 @@ namespace UnityEngine {
 
 	public struct Quaternion {
 		public float x, y, z, w;
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+		public static Quaternion identity => new Quaternion { w = 1 };
 	}
 
 	public struct Bounds {
@@ -83,7 +82,6 @@ namespace UnityEngine {
 			if (routine.MoveNext())
 				routines.Add(routine);
 		}
-		// The engine finds its messages by name, private ones too.
 		internal void Send(string name) => GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
 	}
 
