@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-// The engine's part for a level. Scenes are not written, so Load builds what the scene holds.
 public class Level
 {
     public UIScript ui;

@@ -93,13 +93,13 @@ public class UIScript : MonoBehaviour
         }
         else if (SceneManager.GetActiveScene().buildIndex == 12)
         {
-            score = 300;
+            score = 400;
             time = 60;
             objText.text = "Level-9 (Reward: $400) Hit the Enemy Car 6 times";
         }
         else if (SceneManager.GetActiveScene().buildIndex == 13)
         {
-            score = 300;
+            score = 400;
             time = 60;
             objText.text = "Level-10 (Reward: $400) Hit the Enemy Car 5 times";
         }
@@ -112,7 +112,7 @@ public class UIScript : MonoBehaviour
 
     void Update()
     {
-        if (time < 0)
+        if (time < 0 && !dia_failed.activeSelf)
         {
             Dia_Failed();
         }
@@ -167,6 +167,7 @@ public class UIScript : MonoBehaviour
 
     public void Btn_MainMenu()
     {
+        Time.timeScale = 1f;
         LoadTheLevel(2);
     }
 
@@ -180,7 +181,7 @@ public class UIScript : MonoBehaviour
         // Time.timeScale is global and carries into the loaded scene, so it is reset before
         // leaving a frozen dialog.
         Time.timeScale = 1f;
-        LoadTheLevel(3);
+        LoadTheLevel(SceneManager.GetActiveScene().buildIndex);
     }
     public void Btn_Resume()
     {
@@ -204,6 +205,7 @@ public class UIScript : MonoBehaviour
 
     public void BtnLevels()
     {
+        Time.timeScale = 1f;
         LoadTheLevel(3);
     }
 

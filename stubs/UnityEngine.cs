@@ -82,7 +82,7 @@ namespace UnityEngine {
 			if (routine.MoveNext())
 				routines.Add(routine);
 		}
-		internal void Send(string name) => GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
+		internal void Send(string name) => GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(this, null);
 	}
 
 	public class Renderer : Component {

@@ -27,8 +27,8 @@ public class LevelTests
     [InlineData(9, 60, 250)]
     [InlineData(10, 70, 300)]
     [InlineData(11, 65, 350)]
-    [InlineData(12, 60, 300)]
-    [InlineData(13, 60, 300)]
+    [InlineData(12, 60, 400)]
+    [InlineData(13, 60, 400)]
     [InlineData(3, 0, 0)]
     public void LevelStartSetsRewardTimeAndObjective(int buildIndex, int time, int reward)
     {
@@ -84,19 +84,19 @@ public class LevelTests
     }
 
     [Theory]
-    [InlineData("Btn_MainMenu", 2, 0)]
-    [InlineData("Btn_Restart", 3, 1)]
-    [InlineData("Btn_Next", 3, 1)]
-    [InlineData("BtnLevels", 3, 0)]
-    public void LeavingTheLevelShowsTheLoadProgress(string button, int scene, float timeScale)
+    [InlineData("Btn_MainMenu", 2)]
+    [InlineData("Btn_Restart", 4)]
+    [InlineData("Btn_Next", 3)]
+    [InlineData("BtnLevels", 3)]
+    public void LeavingTheLevelShowsTheLoadProgress(string button, int scene)
     {
-        Level level = Start(4, button);
-        Shows(level, $"scene=4 timeScale={timeScale} ", "loading=True fill=0 ");
+        Level level = Start(4, "BtnOk", "frame 71", "frame 0", button);
+        Shows(level, "scene=4 timeScale=1 ", "loading=True fill=0 ");
         Assert.True(level.ui.fillImage.gameObject.activeSelf);
         level.Do("frame 0");
         Shows(level, "fill=1 ");
         level.Do("frame 0");
-        Shows(level, $"scene={scene} ");
+        Shows(level, $"scene={scene} timeScale=1 ");
     }
 
     [Fact]
