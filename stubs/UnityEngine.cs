@@ -50,7 +50,6 @@ namespace UnityEngine {
 		internal List<Component> components = new List<Component>();
 		public Transform transform;
 		public bool activeSelf { get; private set; } = true;
-		public GameObject gameObject => this;
 		public GameObject() {
 			SceneManager.objects.Add(this);
 			transform = AddComponent<Transform>();
