@@ -69,9 +69,7 @@ public class RCC_CameraConfig : MonoBehaviour {
 		
 		}
 
-		float r = Mathf.Max(new float[3] { b.extents.x, b.extents.y, b.extents.z });
-
-		return r;
+		return Mathf.Max(new float[3] { b.extents.x, b.extents.y, b.extents.z });
 		
 	}
 
