@@ -226,15 +226,15 @@ public class UIScript : MonoBehaviour
     }
 
 
-    public void LoadTheLevel(int a)
+    public void LoadTheLevel(int buildIndex)
     {
         loadingScreenBG.SetActive(true);
         fillImage.gameObject.SetActive(true);
-        StartCoroutine(LoadLevelWithRealProgressBar(a));
+        StartCoroutine(LoadLevelWithRealProgressBar(buildIndex));
     }
-    IEnumerator LoadLevelWithRealProgressBar(int a)
+    IEnumerator LoadLevelWithRealProgressBar(int buildIndex)
     {
-        ao = SceneManager.LoadSceneAsync(a);
+        ao = SceneManager.LoadSceneAsync(buildIndex);
         ao.allowSceneActivation = true;
 
         while (!ao.isDone)
